@@ -60,9 +60,9 @@ namespace Log
             
             if (filename == string.Empty || filename == null)
             {
-                // The name carries its own leading backslash because it is joined to the folder by
-                // plain concatenation, not Path.Combine.
-                filename = "\\Log_Componente.txt";
+                // The name carries its own leading directory separator because it is joined to the
+                // folder by plain concatenation, not Path.Combine.
+                filename = Path.DirectorySeparatorChar + "Log_Componente.txt";
             }
 
             // The size check runs before writing, so the new entry is never the one deleted.
@@ -72,7 +72,7 @@ namespace Log
             {
                 // The date format is fixed, so entries read the same whatever the machine's
                 // culture.
-                w.WriteLine("App: " + AppDomain.CurrentDomain.FriendlyName + " | Componente: " + Nome_Versao_Componente + " | Estação: " + Environment.MachineName  + " | Data: " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + " | Método: " + Metodo_Parametros + " | Mensagem: " + Mensagem);
+                w.WriteLine("App: " + AppDomain.CurrentDomain.FriendlyName + " | Componente: " + Nome_Versao_Componente + " | Estação: " + Environment.MachineName  + " | Data: " + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + " | Método: " + Metodo_Parametros + " | Mensagem: " + Mensagem);
             }
             return true;
         }
