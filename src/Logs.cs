@@ -99,7 +99,7 @@ namespace Log
                     // reaches 3,145,728 bytes (3 × 1048576); a 3,145,727-byte file is kept.
                     if (fileSize / 1048576 >= TamLogMb)
                     {
-                        System.IO.File.Delete(caminho + filename);
+                        File.Delete(caminho + filename);
                     }
                 }
             }
